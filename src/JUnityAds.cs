@@ -1,0 +1,101 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.Advertisements;
+
+public class JUnityAds : MonoBehaviour {
+
+    public static JUnityAds instance;
+
+    string gameId = string.Empty;
+    string zoneId = "rewardedVideo";
+
+    bool isInitialized;
+    bool isRewarded;
+    void Awake() {
+        instance = this;
+    }
+
+    public void Initialize() {
+        gameId = ZalviLin.JAllIDS.unityId;
+        if (Advertisement.isSupported) {
+            isInitialized = true;
+            Advertisement.Initialize(gameId);
+        }
+    }
+
+    public bool isReadyAds() {
+        return Advertisement.IsReady();
+    }
+
+    public void GiveRewards() {
+        isRewarded = true;
+        JHeyZap.instance.GiveRewards();
+    }
+
+    public void GiveRewardsByUnity(){
+        if (!isInitialized) {
+            Initialize();
+            return;
+        }
+        if (Advertisement.IsReady()) {
+            isRewarded = true;
+            ShowOptions showOptions = new ShowOptions();
+            showOptions.resultCallback = HandleShowResults;
+            Advertisement.Show(zoneId, showOptions);
+        } else if (!Advertisement.IsReady() && JAllCalls.instance) {
+            JAllCalls.instance.ShowRewardedAdApplovin();
+        }
+    }
+
+    public void ShowAds() {
+        if (!isInitialized) {
+            Initialize();
+            return;
+        }
+        isRewarded = false;
+        if (Advertisement.IsReady()) {
+            ShowOptions showOptions = new ShowOptions();
+            showOptions.resultCallback = HandleShowResultsJustAds;
+            Advertisement.Show(zoneId, showOptions);
+        }
+        else if (JAllCalls.instance) {
+            JAllCalls.instance.ShowDirectAds();
+        }
+    }
+
+    IEnumerator ShowAd(string at,float xval,float yval) {
+        yield return new WaitForSeconds(Random.Range(xval, yval));
+    }
+
+    void HandleShowResultsJustAds(ShowResult result) {
+        switch (result) {
+            case ShowResult.Finished:
+                break;
+            case ShowResult.Skipped:
+                break;
+            case ShowResult.Failed:
+                break;
+        }
+    }
+
+    void HandleShowResults(ShowResult result) {
+        switch (result) {
+            case ShowResult.Finished:
+                GiveSomeReward();
+                break;
+            case ShowResult.Skipped:
+                break;
+            case ShowResult.Failed:
+                break;
+        }
+    }
+
+    public void GiveSomeReward() {
+        if (Menu.instance) {
+            Menu.instance.OnCallBackVideo();
+        }
+        if (GameManager.instance) {
+            GameManager.instance.OnCallBackVideo();
+        }
+    }
+}
