@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class JInAppController : MonoBehaviour {
 
-    int inAppType;
+    public int inAppType;
 
     void Start() {
         if (GetComponent<Button>()) {

@@ -1,6 +1,6 @@
 // Ad-network stand-ins (Unity Ads, the AdMob controller, Heyzap, AppLovin, the native package
 // check): a shown ad is logged as [ad] and completes on a later frame, as on a phone. A test may
-// set a network's public static `ready` to false to reach the game's fallbacks.
+// set a network's public static `notReady` to true to reach the game's fallbacks.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,7 +21,7 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static bool ready = true;
+		public static bool notReady;
 		static bool initialized;
 
 		public static bool isSupported { get { return true; } }
@@ -34,7 +34,7 @@ namespace UnityEngine.Advertisements
 
 		public static bool IsReady ()
 		{
-			return initialized && ready;
+			return initialized && !notReady;
 		}
 
 		public static void Show (string zoneId, ShowOptions options)
@@ -124,7 +124,7 @@ public class AndroidAdMobController
 
 public static class GoogleMobileAd
 {
-	public static bool ready = true;
+	public static bool notReady;
 	public static Action<string, int> OnRewarded;
 	public static Action OnRewardedVideoLoaded;
 	public static Action<int> OnRewardedVideoAdFailedToLoad;
@@ -140,7 +140,7 @@ public static class GoogleMobileAd
 	public static void LoadRewardedVideo ()
 	{
 		EngineHost.Later (() => {
-			if (ready) {
+			if (!notReady) {
 				OnRewardedVideoLoaded?.Invoke ();
 			} else {
 				OnRewardedVideoAdFailedToLoad?.Invoke (3);
@@ -160,7 +160,7 @@ public static class GoogleMobileAd
 
 public static class AppLovin
 {
-	public static bool ready = true;
+	public static bool notReady;
 	static string listener;
 
 	public static void InitializeSdk ()
@@ -183,12 +183,12 @@ public static class AppLovin
 
 	public static bool IsIncentInterstitialReady ()
 	{
-		return ready;
+		return !notReady;
 	}
 
 	public static bool HasPreloadedInterstitial ()
 	{
-		return ready;
+		return !notReady;
 	}
 
 	public static void ShowRewardedInterstitial ()
@@ -263,17 +263,17 @@ namespace Heyzap
 
 	public static class HZInterstitialAd
 	{
-		public static bool ready = true;
-		static HashSet<string> fetched = new HashSet<string> ();
+		public static bool notReady;
+		static HashSet<string> fetched;
 
 		public static void Fetch (string tag)
 		{
-			fetched.Add (tag);
+			(fetched = fetched ?? new HashSet<string> ()).Add (tag);
 		}
 
 		public static bool IsAvailable (string tag)
 		{
-			return ready && fetched.Contains (tag);
+			return !notReady && fetched != null && fetched.Contains (tag);
 		}
 
 		public static void Show ()

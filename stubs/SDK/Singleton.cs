@@ -10,6 +10,7 @@ namespace SA.Common.Pattern
 		public static T Instance {
 			get {
 				object found;
+				SingletonStore.instances = SingletonStore.instances ?? new Dictionary<Type, object> ();
 				if (!SingletonStore.instances.TryGetValue (typeof (T), out found)) {
 					found = new T ();
 					SingletonStore.instances [typeof (T)] = found;
@@ -21,6 +22,6 @@ namespace SA.Common.Pattern
 
 	static class SingletonStore
 	{
-		internal static Dictionary<Type, object> instances = new Dictionary<Type, object> ();
+		internal static Dictionary<Type, object> instances;
 	}
 }

@@ -42,6 +42,9 @@ namespace UnityEngine
 
 		const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
+		/// <summary>Every live object of the scene and of the kept ones, active or not.</summary>
+		public static IEnumerable<GameObject> Objects { get { return Live (); } }
+
 		internal static IEnumerable<GameObject> Live ()
 		{
 			return objects.ToArray ().Where (g => g);
@@ -93,24 +96,29 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Clears every object, the clock, the saved prefs and the static state of these assemblies, as a fresh install.</summary>
+		/// <summary>Clears every object, the clock, the saved prefs and the static state of the stand-ins and of these scripts, as a fresh install.</summary>
 		public static void Reset (params Assembly[] scripts)
 		{
-			foreach (Assembly asm in scripts.Concat (new[] { typeof (EngineHost).Assembly }).Distinct ()) {
-				foreach (Type type in asm.GetTypes ()) {
-					if (type.ContainsGenericParameters) {
-						continue;
-					}
+			foreach (Assembly asm in scripts.Concat (new[] { typeof (EngineHost).Assembly })) {
+				foreach (Type type in asm.GetTypes ().Where (t => !t.ContainsGenericParameters && t != typeof (EngineHost))) {
 					foreach (FieldInfo f in type.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 						if (!f.IsLiteral && !f.IsInitOnly) {
-							f.SetValue (null, null);
+							f.SetValue (null, f.FieldType.IsValueType ? Activator.CreateInstance (f.FieldType) : null);
 						}
-					}
-					if (type.TypeInitializer != null) {
-						type.TypeInitializer.Invoke (null, null);
 					}
 				}
 			}
+			objects = new List<GameObject> ();
+			invokes = new List<Pending> ();
+			coroutines = new List<Coroutine> ();
+			later = new List<Action> ();
+			toAwake = new List<MonoBehaviour> ();
+			pendingScene = keyDown = keyUp = keyPressed = null;
+			sceneName = string.Empty;
+			time = unscaledTime = 0;
+			timeScale = 1;
+			random = new System.Random (0);
+			Quitted = false;
 			PlayerPrefs.DeleteAll ();
 		}
 

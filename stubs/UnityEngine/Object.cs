@@ -136,6 +136,11 @@ namespace UnityEngine
 			return components.OfType<T> ().FirstOrDefault ();
 		}
 
+		public T[] GetComponents<T> ()
+		{
+			return components.OfType<T> ().ToArray ();
+		}
+
 		public T GetComponentInChildren<T> ()
 		{
 			T found = GetComponent<T> ();
