@@ -29,6 +29,7 @@ public class GameManager : MonoBehaviour {
 
 	void Start()
 	{
+		startTime = Time.time;
 
 		if ((bool)RCC_Settings.instance)
 		{
@@ -98,9 +99,6 @@ public class GameManager : MonoBehaviour {
 
 	void SetModePanel()
 	{
-		// This is the only place startTime is set, and it runs after LevelCompletedByTime has
-		// already read it.
-		startTime = Time.time; 
 		if (GameData.GetMode () == 2) {
 			twoWayStuff.SetActive (true);
 			oneWayStuff.SetActive (false);
@@ -119,13 +117,13 @@ public class GameManager : MonoBehaviour {
 	{
 		// 360 is seconds of stored play time in the current mode. Mode 3 acts on level 2 and mode
 		// 2 on level 1.
-		if (GameData.GetMode () == 3 && GameData.GetPlayedTime (GameData.GetMode ()) >= 360  && GameData.IsLevelUnLock (2) ) {
+		if (GameData.GetMode () == 3 && GameData.GetPlayedTime (GameData.GetMode ()) >= 360  && !GameData.IsLevelUnLock (2) ) {
 			GameData.UnLockLevel (2);
 			if ((bool)JNotification.instance) {
 				JNotification.instance.ToastMessage ("Successfully Unlock Race Mode");
 			}
 		}
-		if (GameData.GetMode () == 2 && GameData.GetPlayedTime (GameData.GetMode ()) >= 360 && GameData.IsLevelUnLock (1) ) {
+		if (GameData.GetMode () == 2 && GameData.GetPlayedTime (GameData.GetMode ()) >= 360 && !GameData.IsLevelUnLock (1) ) {
 			GameData.UnLockLevel (1);
 			if ((bool)JNotification.instance) {
 				JNotification.instance.ToastMessage ("Successfully Unlock Endless Mode");

@@ -229,6 +229,9 @@ public class JAdController : MonoBehaviour {
 		case "upgradepage":
 			SendMessage ("Show" + upgradepage, SendMessageOptions.DontRequireReceiver);
 			break;
+		case "store":
+			SendMessage ("Show" + storepage, SendMessageOptions.DontRequireReceiver);
+			break;
 		}
 	}
 	public void AddPushWoosh()
@@ -264,7 +267,7 @@ public class JAdController : MonoBehaviour {
 		}
 	}
 
-	void showmv()
+	void Showmv()
 	{
 		currentTime = timeToU - (Time.time - previousTimeu);
 		if (currentTime <= 0.0f) {

@@ -88,6 +88,9 @@ public class JFacebook : MonoBehaviour {
 
 		if (Singleton<SPFacebook>.Instance.IsLoggedIn) {
 			IsAuntificated = true;
+			if (JAllCalls.instance) {
+				JAllCalls.instance.CallBackSignInFacebook ();
+			}
 		} else {
 		}
 

@@ -310,6 +310,7 @@ public class Menu : MonoBehaviour
         if (GameData.GetCoins() >= price[playerIndex])
         {
             GameData.SetCoins(GameData.GetCoins() - price[playerIndex]);
+            GameData.UnlockPlayer(playerIndex);
             UpdateCurrency();
             PopUpManager.instance.SetMessage(PopUpManager.TypeOfButton.yesNo, PopUpManager.TypeOfMessage.playerIsUnlock_Succ);
             CheckPlayerDetail();

@@ -4,6 +4,10 @@ public class SignInPage : MonoBehaviour {
     public GameObject loadingObj;
     public static SignInPage instance;
 
+    void Awake() {
+        instance = this;
+    }
+
     public void onSigIn() {
         if (JAllCalls.instance) {
             JAllCalls.instance.SignInGoogle();
