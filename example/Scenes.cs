@@ -178,7 +178,7 @@ namespace Example
 			});
 		}
 
-		/// <summary>Day 5, 15, 25 and 30 unlock a car and day 10 and 20 a mode; the others give coins.</summary>
+		/// <summary>Day 5, 15, 25 and 30 unlock a car (2, 4, 6, 7) and day 10 and 20 a mode (1, 2); the others give coins.</summary>
 		static DailyRewardVolume Reward (int day)
 		{
 			switch (day) {
@@ -186,7 +186,7 @@ namespace Example
 			case 15:
 			case 25:
 			case 30:
-				return new DailyRewardVolume { prefValue = "IsPlayerUnlock" + (day / 5), volume = "1", currentNType = 1, rewardAction = DailyRewardVolume.TypeOfAction.unlock };
+				return new DailyRewardVolume { prefValue = "IsPlayerUnlock" + (day / 5 + 1), volume = "1", currentNType = 1, rewardAction = DailyRewardVolume.TypeOfAction.unlock };
 			case 10:
 			case 20:
 				return new DailyRewardVolume { prefValue = "Is" + (day / 10) + "UnLock", volume = "1", currentNType = 2, rewardAction = DailyRewardVolume.TypeOfAction.unlock };

@@ -19,6 +19,29 @@ namespace Tests
 			return Capture (Scenes.Start);
 		}
 
+		/// <summary>A folder for WWW_ROOT: the online config with this init, and every house-ad picture.</summary>
+		public static string Online (string init)
+		{
+			string root = Path.Combine (Path.GetTempPath (), "game-tests", "online" + init);
+			string pictures = Path.Combine (root, "promo.example", "allurl-mg");
+			Directory.CreateDirectory (pictures);
+			Directory.CreateDirectory (Path.Combine (root, "games.example", "mobilegames", "datagames"));
+			string config = File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "saved_xml.xml"));
+			File.WriteAllText (Path.Combine (root, "games.example", "mobilegames", "datagames", "game.xml"), config.Replace ("init=\"0\"", "init=\"" + init + "\""));
+			foreach (string name in new[] { "game1BigAd", "game1mg", "game2mg", "game3mg", "game4mg", "game2feature", "game3exitpic" }) {
+				File.WriteAllText (Path.Combine (pictures, name + ".jpg"), "jpg");
+			}
+			return root;
+		}
+
+		/// <summary>A fresh install played as a guest to the menu.</summary>
+		public static string ToMenu (string wwwRoot = null)
+		{
+			return Start (wwwRoot) + Do ("wait 4.1", "call SignInPage.OnGuest", "wait 1");
+		}
+
+		public static int Coins { get { return UnityEngine.PlayerPrefs.GetInt ("Coins"); } }
+
 		public static string Do (params string[] commands)
 		{
 			return Capture (() => {
