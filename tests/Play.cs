@@ -35,9 +35,13 @@ namespace Tests
 		}
 
 		/// <summary>A fresh install played as a guest to the menu.</summary>
-		public static string ToMenu (string wwwRoot = null)
+		public static string ToMenu (string wwwRoot = null, Action beforeFirstFrame = null)
 		{
-			return Start (wwwRoot) + Do ("wait 4.1", "call SignInPage.OnGuest", "wait 1");
+			string output = Start (wwwRoot);
+			if (beforeFirstFrame != null) {
+				beforeFirstFrame ();
+			}
+			return output + Do ("wait 4.1", "call SignInPage.OnGuest", "wait 1");
 		}
 
 		public static int Coins { get { return UnityEngine.PlayerPrefs.GetInt ("Coins"); } }
