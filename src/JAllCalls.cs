@@ -404,6 +404,7 @@ public class JAllCalls : MonoBehaviour {
 			case "YouTube":
 				if (Time.time >= nativeOutTime + 3f) {
 					nativeOutTime = Time.time;
+					SetIsSubscribeChannelTo ("true");
 					if (JNotification.instance) {
 						JNotification.instance.ToastMessage ("You just rewarded 1,000 coins for subscribing our channel");
 					}
@@ -414,7 +415,6 @@ public class JAllCalls : MonoBehaviour {
 					if (GameManager.instance) {
 						GameManager.instance.CallBackOnYouTubeSubscripe ();
 					}
-					SetIsSubscribeChannelTo ("true");
 					freeCreditType = string.Empty;
 				} else {
 					if (subscriptionCount >= 1) {
