@@ -154,7 +154,9 @@ namespace UnityEngine
 				}
 			}
 			foreach (MonoBehaviour mb in Behaviours ().Where (b => b.started)) {
-				Call (mb, "Update", null);
+				if (mb) {
+					Call (mb, "Update", null);
+				}
 			}
 			foreach (Action answer in answers) {
 				Guard (answer);
