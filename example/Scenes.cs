@@ -134,6 +134,11 @@ namespace Example
 			sound.AddComponent<Image> ();
 			Add<SoundOnOff> (sound);
 
+			for (int n = 1; n <= 10; n++) {
+				GameObject idle = Obj ("Idle" + n, root.transform);
+				idle.AddComponent<Animator> ().enabled = false;
+				Add<JRandomAnimator> (idle);
+			}
 			DailyRewardScene ();
 
 			JFreeCredit credit = Add<JFreeCredit> (Obj ("FreeCredit", root.transform));

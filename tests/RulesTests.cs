@@ -30,14 +30,9 @@ namespace Tests
 		[Fact]
 		public void AboutHalfTheIdleAnimatorsAreSwitchedOn ()
 		{
-			Start ();
-			int on = Enumerable.Range (0, 100).Count (i => {
-				GameObject go = new GameObject ("Idle" + i);
-				go.AddComponent<Animator> ().enabled = false;
-				go.AddComponent<JRandomAnimator> ();
-				return go.GetComponent<Animator> ().enabled;
-			});
-			Assert.InRange (on, 30, 70);
+			ToMenu ();
+			int on = UnityEngine.Object.FindObjectsOfType<JRandomAnimator> ().Count (a => a.GetComponent<Animator> ().enabled);
+			Assert.InRange (on, 2, 8);
 		}
 
 		[Fact]
