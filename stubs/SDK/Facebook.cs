@@ -18,8 +18,6 @@ public enum FB_ProfileImageSize
 
 public class FB_UserInfo
 {
-	public string Name = "Player";
-
 	public void LoadProfileImage (FB_ProfileImageSize size)
 	{
 	}
@@ -87,7 +85,7 @@ public class SPFacebook
 	{
 		EngineHost.Later (() => {
 			userInfo = new FB_UserInfo ();
-			EngineHost.Print ("facebook", "user data: " + userInfo.Name);
+			EngineHost.Print ("facebook", "user data loaded");
 			OnUserDataRequestCompleteAction?.Invoke (new FB_Result ());
 		});
 	}
