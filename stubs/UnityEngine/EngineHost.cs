@@ -12,7 +12,7 @@ namespace UnityEngine
 {
 	public static class EngineHost
 	{
-		public const float Step = 0.02f;
+		const float Step = 0.02f;
 
 		internal class Pending
 		{
