@@ -12,7 +12,7 @@ namespace Example
 {
 	public static class Scenes
 	{
-		/// <summary>A fresh install started at its first scene.</summary>
+		/// <summary>A start of the program at its first scene, on the saved prefs.</summary>
 		public static void Start ()
 		{
 			EngineHost.Reset (typeof (Menu).Assembly);

@@ -19,11 +19,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void SplashGoesToTheMenuOnceTheSignInCreditWasGiven ()
+		public void ANextStartGoesToTheMenuOnceTheSignInCreditWasGiven ()
 		{
 			Start ();
-			JAllCalls.SetIsSignInGoogleCreditGet ("true");
+			Do ("wait 5", "call SignInPage.onSigIn", "wait 3");
+			Restart ();
 			Assert.Contains ("[scene] Menu", Do ("wait 5"));
+			Assert.Equal (250, Coins);
 		}
 
 		[Fact]

@@ -16,6 +16,13 @@ namespace Tests
 			Directory.CreateDirectory (folder);
 			Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", Path.Combine (folder, "prefs.txt"));
 			Environment.SetEnvironmentVariable ("WWW_ROOT", wwwRoot ?? Path.Combine (folder, "offline"));
+			File.Delete (Path.Combine (folder, "prefs.txt"));
+			return Restart ();
+		}
+
+		/// <summary>Starts the program again on the prefs that the last start saved.</summary>
+		public static string Restart ()
+		{
 			return Capture (Scenes.Start);
 		}
 

@@ -96,7 +96,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Clears every object, the clock, the saved prefs and the static state of the stand-ins and of these scripts, as a fresh install.</summary>
+		/// <summary>Clears every object, the clock and the static state of the stand-ins and of these scripts, as a new start of the program; the saved prefs are read again from their file.</summary>
 		public static void Reset (params Assembly[] scripts)
 		{
 			foreach (Assembly asm in scripts.Concat (new[] { typeof (EngineHost).Assembly })) {
@@ -119,7 +119,6 @@ namespace UnityEngine
 			timeScale = 1;
 			random = new System.Random (0);
 			Quitted = false;
-			PlayerPrefs.DeleteAll ();
 		}
 
 		internal static void Print (string tag, string message)

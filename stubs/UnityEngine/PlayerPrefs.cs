@@ -53,12 +53,6 @@ namespace UnityEngine
 			Save ();
 		}
 
-		public static void DeleteAll ()
-		{
-			values = new Dictionary<string, object> ();
-			Save ();
-		}
-
 		static void Save ()
 		{
 			File.WriteAllLines (FilePath, Values.OrderBy (p => p.Key).Select (p => (p.Value is int ? "int" : "string") + "\t" + p.Key + "\t" + p.Value));
