@@ -14,9 +14,10 @@ namespace Tests
 		{
 			string folder = Path.Combine (Path.GetTempPath (), "game-tests");
 			Directory.CreateDirectory (folder);
-			Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", Path.Combine (folder, "prefs.txt"));
+			string prefs = Path.Combine (folder, "prefs.txt");
+			File.Delete (prefs);
+			Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", prefs);
 			Environment.SetEnvironmentVariable ("WWW_ROOT", wwwRoot ?? Path.Combine (folder, "offline"));
-			File.Delete (Path.Combine (folder, "prefs.txt"));
 			return Restart ();
 		}
 
