@@ -57,7 +57,7 @@ public class BigAd2017 : MonoBehaviour
         for (int i = 0; i < maxCount; i++)
         {
             int t = i + 1;
-            XmlNode node = xmlDoc.SelectNodes("GameName/bigAdToShow")[0];
+            XmlNode node = xmlDoc.SelectNodes("GameName/bigAdToShow")[i];
             string appName = node.Attributes.GetNamedItem("appName").Value;
             string shouldUse = node.Attributes.GetNamedItem("shouldUse").Value;
             string gameId = node.Attributes.GetNamedItem("appId").Value;

@@ -153,12 +153,12 @@ public class DailyReward : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Gives the row to scroll to. Day 7 gives 1, day 8 gives 1 (8/5), day 20 gives 4.
+	/// Gives the row to scroll to. Day 7 gives 1, day 8 gives 1 (8/4 - 1), day 20 gives 4.
 	/// </summary>
 	int GetCurrentDayValue(){
 		int value= (GetDay () / 4);
 		if(GetDay()%4 == 0){
-			value= GetDay()/5;
+			value= GetDay()/4 - 1;
 		}
 		return value;
 	}

@@ -47,42 +47,47 @@ public class JAdController : MonoBehaviour {
 		string url = @"" + ZalviLin.JAllIDS.urlxml;
 		WWW www = new WWW(url);
 		yield return www;
+		bool isConfigured = false;
 		if (www.error == null) {
-			previousTime = Time.time;
-			XmlDocument xmlDoc = new XmlDocument (); // xmlDoc is the new xml document.
-			xmlDoc.LoadXml (www.text); // load the file.
+			try {
+				previousTime = Time.time;
+				XmlDocument xmlDoc = new XmlDocument (); // xmlDoc is the new xml document.
+				xmlDoc.LoadXml (www.text); // load the file.
 
-			GetComponent<BigAd2017>().Initialize(xmlDoc);
-			GetComponent<JMoreGameList>().Initialize(xmlDoc);
+				GetComponent<BigAd2017>().Initialize(xmlDoc);
+				GetComponent<JMoreGameList>().Initialize(xmlDoc);
 
-			node1 = xmlDoc.SelectNodes ("GameName/ads") [0];
-			nodeVal [0] = node1.Attributes.GetNamedItem ("menu").Value;
-			nodeVal [1] = node1.Attributes.GetNamedItem ("levelsel").Value;
-			nodeVal [2] = node1.Attributes.GetNamedItem ("levelcom").Value;
-			nodeVal [3] = node1.Attributes.GetNamedItem ("levelfail").Value;
-			nodeVal [4] = node1.Attributes.GetNamedItem ("levelpas").Value;
-			nodeVal [5] = node1.Attributes.GetNamedItem ("gamewin").Value;
-			nodeVal [6] = node1.Attributes.GetNamedItem ("adc").Value;
-			nodeVal [7] = node1.Attributes.GetNamedItem ("adtime").Value;
-			nodeVal [8] = node1.Attributes.GetNamedItem ("adctime").Value;
-			upgradepage = node1.Attributes.GetNamedItem ("upgradepage").Value;
-			storepage = node1.Attributes.GetNamedItem ("storepage").Value;
-            initializeType = node1.Attributes.GetNamedItem("init").Value;
+				node1 = xmlDoc.SelectNodes ("GameName/ads") [0];
+				nodeVal [0] = node1.Attributes.GetNamedItem ("menu").Value;
+				nodeVal [1] = node1.Attributes.GetNamedItem ("levelsel").Value;
+				nodeVal [2] = node1.Attributes.GetNamedItem ("levelcom").Value;
+				nodeVal [3] = node1.Attributes.GetNamedItem ("levelfail").Value;
+				nodeVal [4] = node1.Attributes.GetNamedItem ("levelpas").Value;
+				nodeVal [5] = node1.Attributes.GetNamedItem ("gamewin").Value;
+				nodeVal [6] = node1.Attributes.GetNamedItem ("adc").Value;
+				nodeVal [7] = node1.Attributes.GetNamedItem ("adtime").Value;
+				nodeVal [8] = node1.Attributes.GetNamedItem ("adctime").Value;
+				upgradepage = node1.Attributes.GetNamedItem ("upgradepage").Value;
+				storepage = node1.Attributes.GetNamedItem ("storepage").Value;
+				initializeType = node1.Attributes.GetNamedItem("init").Value;
             
-            timeToLoad = int.Parse (nodeVal [7]);
-			timeToLoadAdc = int.Parse (nodeVal [8]);
-			nodeTime [0] = node1.Attributes.GetNamedItem ("ctime").Value;
-			nodeTime [1] = node1.Attributes.GetNamedItem ("utime").Value;
-			nodeTime [2] = node1.Attributes.GetNamedItem ("utime").Value;
-			timeToC = int.Parse (nodeTime [0]);
-			timeToU = int.Parse (nodeTime [1]);
-			timeToAmz = int.Parse (nodeTime [2]);
+				timeToLoad = int.Parse (nodeVal [7]);
+				timeToLoadAdc = int.Parse (nodeVal [8]);
+				nodeTime [0] = node1.Attributes.GetNamedItem ("ctime").Value;
+				nodeTime [1] = node1.Attributes.GetNamedItem ("utime").Value;
+				nodeTime [2] = node1.Attributes.GetNamedItem ("utime").Value;
+				timeToC = int.Parse (nodeTime [0]);
+				timeToU = int.Parse (nodeTime [1]);
+				timeToAmz = int.Parse (nodeTime [2]);
 
 
-			SetAdsSequenceVal(nodeVal[0],nodeVal[1],nodeVal[2],nodeVal[3],nodeVal[4],nodeVal[5],nodeVal[6]);
-
+				SetAdsSequenceVal(nodeVal[0],nodeVal[1],nodeVal[2],nodeVal[3],nodeVal[4],nodeVal[5],nodeVal[6]);
+				isConfigured = true;
+			} catch (XmlException) {
+			} catch (System.NullReferenceException) {
+			}
         }
-        else {
+        if (!isConfigured) {
 			XmlDocument xmlDoc = new XmlDocument (); // xmlDoc is the new xml document.
 			xmlDoc.LoadXml (saved_xml.text); // load the file.
 			GetComponent<BigAd2017>().Initialize(xmlDoc);

@@ -384,7 +384,7 @@ public class JAllCalls : MonoBehaviour {
 
 	public void OnYoutubeSubscribeBy()
 	{
-		nativeOutTime = Time.time;
+		nativeOutTime = Time.realtimeSinceStartup;
 		freeCreditType = "YouTube";
 		Application.OpenURL (ZalviLin.JAllIDS.youtubesubUrl);
 	}
@@ -392,7 +392,7 @@ public class JAllCalls : MonoBehaviour {
 	public void OnYoutubeSubscribeClick()
 	{
 		
-		nativeOutTime = Time.time;
+		nativeOutTime = Time.realtimeSinceStartup;
 		freeCreditType = "YouTube";
 		Application.OpenURL (ZalviLin.JAllIDS.youtubesubUrl);
 	}
@@ -402,8 +402,8 @@ public class JAllCalls : MonoBehaviour {
 		if (focus) {
 			switch (freeCreditType) {
 			case "YouTube":
-				if (Time.time >= nativeOutTime + 3f) {
-					nativeOutTime = Time.time;
+				if (Time.realtimeSinceStartup >= nativeOutTime + 3f) {
+					nativeOutTime = Time.realtimeSinceStartup;
 					SetIsSubscribeChannelTo ("true");
 					if (JNotification.instance) {
 						JNotification.instance.ToastMessage ("You just rewarded 1,000 coins for subscribing our channel");

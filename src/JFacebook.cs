@@ -32,9 +32,15 @@ public class JFacebook : MonoBehaviour {
 		Singleton<SPFacebook>.Instance.Init();
 	}
 
+	void OnDestroy() {
+		SPFacebook.OnInitCompleteAction -= OnInit;
+		SPFacebook.OnFocusChangedAction -= OnFocusChanged;
+	}
+
 	public void SignIn() {
 		
 		if(Singleton<SPFacebook>.Instance.IsInited) {
+			SPFacebook.OnAuthCompleteAction -= OnAuth;
 			SPFacebook.OnAuthCompleteAction += OnAuth;
 			Singleton<SPFacebook>.Instance.Login();
 		} else {
@@ -110,7 +116,7 @@ public class JFacebook : MonoBehaviour {
 			IsUserInfoLoaded = true;
 
 			//can then access via userInfo Property
-			Singleton<SPFacebook>.Instance.userInfo.LoadProfileImage (FB_ProfileImageSize.square);
+			Singleton<SPFacebook>.Instance.userInfo.LoadProfileImage (FB_ProfileImageSize.large);
 
 			Texture2D fbImage = Singleton<SPFacebook>.Instance.userInfo.GetProfileImage(FB_ProfileImageSize.large);
 			ConvertTextureToSprite (fbImage, out _UserProfileImage);

@@ -38,12 +38,12 @@ public class JFreeCredit : MonoBehaviour {
 	public void OnYoutubeSubscribeBy()
 	{
 		freeCreditType = "YouTube";
-		nativeOutTime = Time.time;
+		nativeOutTime = Time.realtimeSinceStartup;
 		Application.OpenURL (ZalviLin.JAllIDS.youtubesubUrl);
 	}
 
 	public void WatchYouTubeVideo(){
-		nativeOutTime = Time.time;
+		nativeOutTime = Time.realtimeSinceStartup;
 		freeCreditType = "YouTubeVideo";
 		Application.OpenURL (youTubeVideoUrl[Random.Range(0,youTubeVideoUrl.Length)]);
 	}
@@ -53,8 +53,8 @@ public class JFreeCredit : MonoBehaviour {
 		if (focus) {
 			switch (freeCreditType) {
 			case "YouTube":
-			        if (Time.time >= nativeOutTime + 3f || subscriptionCount >= 1) {
-				        	nativeOutTime = Time.time;
+			        if (Time.realtimeSinceStartup >= nativeOutTime + 3f || subscriptionCount >= 1) {
+				        	nativeOutTime = Time.realtimeSinceStartup;
 					        JAllCalls.SetIsSubscribeChannelTo ("true");
 				        	if (JNotification.instance) {
 						        JNotification.instance.ToastMessage ("You just rewarded 1,000 coins for subscribing our channel");
@@ -73,8 +73,8 @@ public class JFreeCredit : MonoBehaviour {
 				        }
 				        break;
                     case "YouTubeVideo":
-				        if (Time.time >= nativeOutTime + 20f) {
-					        nativeOutTime = Time.time;
+				        if (Time.realtimeSinceStartup >= nativeOutTime + 20f) {
+					        nativeOutTime = Time.realtimeSinceStartup;
 					        if (JNotification.instance) {
 						        JNotification.instance.ToastMessage ("You just rewarded 50 coins for subscribing our channel");
 					        }

@@ -35,6 +35,10 @@ public class JGameServices : MonoBehaviour  {
 		GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
 	}
 
+	void OnDestroy () {
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+	}
+
 	public bool IsConnected()
 	{
 		if(!GooglePlayConnection.CheckState()) {
@@ -75,6 +79,7 @@ public class JGameServices : MonoBehaviour  {
 			SignIn ();
 			return;
 		}
+		GooglePlayManager.ActionLeaderboardsLoaded -= OnLeaderBoardsLoaded;
 		GooglePlayManager.ActionLeaderboardsLoaded += OnLeaderBoardsLoaded;
 		Singleton<GooglePlayManager>.Instance.ShowLeaderBoardsUI();
 

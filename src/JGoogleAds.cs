@@ -58,7 +58,7 @@ InitializeAll() {
     public void CreateBanner() {
         if (banner == null) {
             banner = SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.CreateAdBanner(anchor, size);
-            registerdBanners.Add(sceneBannerId, banner);
+            registerdBanners[sceneBannerId] = banner;
             banner.ShowOnLoad = false;
 
         }
@@ -67,7 +67,7 @@ InitializeAll() {
     public void ShowBanner() {
         if (banner == null) {
             banner = SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.CreateAdBanner(anchor, size);
-            registerdBanners.Add(sceneBannerId, banner);
+            registerdBanners[sceneBannerId] = banner;
         }
 
 

@@ -76,6 +76,7 @@ public class JHeyZap : MonoBehaviour {
             return;
         }
         HZInterstitialAd.Fetch("post-level");
+        HZIncentivizedAd.Fetch("post-level");
     }
 
     void GiveSomeReward() {
@@ -91,7 +92,7 @@ public class JHeyZap : MonoBehaviour {
             JUnityAds.instance.GiveRewardsByUnity();
             return;
         }
-        if (HZInterstitialAd.IsAvailable("post-level")) {
+        if (HZIncentivizedAd.IsAvailable("post-level")) {
             HZIncentivizedShowOptions hzIncentivizedShowOptions = new HZIncentivizedShowOptions();
             hzIncentivizedShowOptions.Tag = "post-level";
             HZIncentivizedAd.ShowWithOptions(hzIncentivizedShowOptions);
@@ -107,7 +108,7 @@ public class JHeyZap : MonoBehaviour {
             JUnityAds.instance.GiveRewardsByUnity();
             return;
         }
-        if (HZInterstitialAd.IsAvailable("post-level")) {
+        if (HZIncentivizedAd.IsAvailable("post-level")) {
             HZIncentivizedShowOptions hzIncentivizedShowOptions = new HZIncentivizedShowOptions();
             hzIncentivizedShowOptions.Tag = "post-level";
             HZIncentivizedAd.ShowWithOptions(hzIncentivizedShowOptions);

@@ -49,7 +49,7 @@ public class JNotification : MonoBehaviour {
     }
 
     public void ScheduleLocalNotification(string msg, int _seconds,int id) {
-        id = Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification(Application.productName, msg, _seconds);
+        LastNotificationId = Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification(Application.productName, msg, _seconds);
     }
 
     public void CancleLastNotification() {

@@ -58,9 +58,6 @@ public class JRewardVideoHandler : MonoBehaviour {
             }
         }
         else if (ev.Contains("DISPLAYEDREWARDED")) {
-            if (JUnityAds.instance) {
-                JUnityAds.instance.GiveSomeReward();
-            }
         }
     }
     void Update() {

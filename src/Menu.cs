@@ -45,10 +45,10 @@ public class Menu : MonoBehaviour
     float[] maxSpeed = new float[] { 0.5f, 0.6f, 0.77f, 0.82f, 0.72f, 0.8f, 0.84f, 0.88f, 0.9f, 0.67f, 0.6f, 0.82f, 0.77f, 0.8f, 0.95f, 1f, 1f,1f,1f };
     float[] accel = new float[] { 0.5f, 0.82f, 0.72f, 0.8f, 0.84f, 0.88f, 0.9f, 0.67f, 0.6f, 0.6f, 0.77f, 0.82f, 0.77f, 0.8f, 0.95f, 1f, 1f, 1f, 1f };
     float[] handling = new float[] { 0.8f, 0.84f, 0.88f, 0.9f, 0.67f, 0.5f, 0.82f, 0.72f, 0.6f, 0.6f, 0.77f, 0.82f, 0.77f, 0.8f, 0.95f, 1f, 1f, 1f ,1f };
-    int[] price = new int[] { 0, 8000, 18000, 40000, 80000, 120000, 160000, 200000, 220000, 300000, 350000, 400000, 420000, 480000, 490000, 500000, 550000 , 600000, 6200000, 6500000, 700000};
+    int[] price = new int[] { 0, 8000, 18000, 40000, 80000, 120000, 160000, 200000, 220000, 300000, 350000, 400000, 420000, 480000, 490000, 500000, 550000 , 600000, 650000, 6500000, 700000};
     string[] priceString = new string[] {"0", "8,000", "18,000", "40,000", "80,000", "1,20,000" ,
                                         "1,60,000", "2,00,000", "2,20,000", "3,00,000", "3,50,000", "4,00,000", "4,20,000", "4,80,000", "4,90,000", "5,00,000", "5,50,000"
-                                        , "6,00,000", "6,50,0000", "7,00,000"};
+                                        , "6,00,000", "6,50,000", "7,00,000"};
     public Text watchCountText_Player;
 
     [HideInInspector]
@@ -324,7 +324,7 @@ public class Menu : MonoBehaviour
     public void CheckPlayerDetail()
     {
         priceText.text = priceString[playerIndex];
-        int watchVideo = watchCount_Player[playerIndex] + GameData.AlreadyWatchVideo(playerIndex, "Player");
+        int watchVideo = watchCount_Player[playerIndex] - GameData.AlreadyWatchVideo(playerIndex, "Player");
         watchCountText_Player.text = watchVideo +"x";
 
         foreach (GameObject T in players)
@@ -396,6 +396,9 @@ public class Menu : MonoBehaviour
                         break;
                     case "PlayerSelection":
                         Invoke("TweenPlayerSelection", 0.25f);
+                        break;
+                    case "Settings":
+                        Invoke("TweenSettings", 0.25f);
                         break;
                 }
                 DeTweenShop();
@@ -583,7 +586,7 @@ public class Menu : MonoBehaviour
                 watchCount = watchCount + 1;
                 GameData.SetAlreadyWatchVideo(playerIndex, GameData.AlreadyWatchVideo(playerIndex, "Player") + 1, "Player");
 
-                if (watchCount >= watchCount_Player[playerIndex] - GameData.AlreadyWatchVideo(playerIndex, "Player"))
+                if (GameData.AlreadyWatchVideo(playerIndex, "Player") >= watchCount_Player[playerIndex])
                 {
                     GameData.UnlockPlayer(playerIndex);
                     PopUpManager.instance.SetMessage(PopUpManager.TypeOfButton.yesNo, PopUpManager.TypeOfMessage.playerIsUnlock_Succ);
@@ -601,7 +604,7 @@ public class Menu : MonoBehaviour
                 watchCount = watchCount + 1;
                 GameData.SetAlreadyWatchVideo(currentLevelClick, GameData.AlreadyWatchVideo(currentLevelClick, "Level") + 1, "Level");
 
-                if (watchCount >= watchCount_Level[currentLevelClick]  - GameData.AlreadyWatchVideo(currentLevelClick, "Level"))
+                if (GameData.AlreadyWatchVideo(currentLevelClick, "Level") >= watchCount_Level[currentLevelClick])
                 {
                     GameData.UnLockLevel(currentLevelClick);
                     PopUpManager.instance.SetMessage(PopUpManager.TypeOfButton.yesNo, PopUpManager.TypeOfMessage.levelisUnlock_Succ);

@@ -103,6 +103,7 @@ public class MoreGame2017 : MonoBehaviour
 			mg.comId = comId;
 			mg.gameId = gamid;
 			mg.marketUrl = marketUrl;
+			mg.appExtraImageName = appextraname;
 			mg.texture = moreGamesTextues[i].texture as Texture2D;
 			moreGamesList.Add(mg);
 		}
@@ -124,7 +125,7 @@ public class MoreGame2017 : MonoBehaviour
 
 	private void SetFeaturePic()
 	{
-		if ((bool)featureTexture)
+		if ((bool)featureTexture.texture)
 		{
 			isFeaturePicReady = true;
 			Sprite newSprite = null;
@@ -140,7 +141,7 @@ public class MoreGame2017 : MonoBehaviour
 
 	private void SetExitPic()
 	{
-		if ((bool)exitTexture)
+		if ((bool)exitTexture.texture)
 		{
 			isExitPicReady = true;
 			Sprite newSprite = null;

@@ -33,11 +33,12 @@ public class SignInPage : MonoBehaviour {
     }
 
     public void OnRate() {
+        bool isRatedBefore = GameData.isRated();
         if (JAllCalls.instance) {
             JAllCalls.instance.OnRate();
         }
 
-        Invoke("CallBackRate", 2);
+        Invoke(isRatedBefore ? "OnRateLater" : "CallBackRate", 2);
     }
 
 

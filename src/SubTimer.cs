@@ -82,8 +82,8 @@ public class SubTimer : MonoBehaviour
 			if (diff.Days > 0) {
 				return diff.Days + " Days";
 			}
-			// Hours are dropped: 1 h 5 m 3 s shows "05:03".
-			return string.Format ("{0:00}:{1:00}",diff.Minutes,diff.Seconds);
+			// 1 h 5 m 3 s shows "01:05:03".
+			return string.Format ("{0:00}:{1:00}:{2:00}",diff.Hours,diff.Minutes,diff.Seconds);
 		});
 
 		initialized = true;

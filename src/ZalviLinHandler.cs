@@ -111,6 +111,7 @@ public class ZalviLinHandler : MonoBehaviour
         _smallAd2017.DeTween();
         bigAd.SetActive(false);
         exitPage.SetActive(false);
+        exitpage2.SetActive(false);
         camera_Ads.SetActive(false);
         canvas_Ads.enabled = false;
         freeCreditPage.SetActive(false);

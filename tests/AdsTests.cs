@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Heyzap;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -20,6 +21,9 @@ namespace Tests
 			output = Start (Online ("1")) + Do ("wait 2");
 			Assert.Contains ("[ad] Heyzap started", output);
 			Assert.DoesNotContain ("Unity Ads started", output);
+			output = Start (Online ("0", config => "<GameName>")) + Do ("wait 2");
+			Assert.Contains ("[ad] AdMob banner made", output);
+			Assert.DoesNotContain ("[error]", output);
 		}
 
 		[Fact]
@@ -64,7 +68,9 @@ namespace Tests
 			Assert.Contains ("[toast] Rewarded Video Unavailable", output);
 			Assert.Contains ("[ad] AdMob interstitial shown", output);
 			Assert.Equal (0, Coins);
-			Assert.Contains ("[ad] Unity Ads started", Reward (Online ("1"), () => HZInterstitialAd.notReady = true));
+			Assert.Contains ("[ad] Heyzap rewarded video shown", Reward (Online ("1"), () => HZInterstitialAd.notReady = true));
+			Assert.Equal (500, Coins);
+			Assert.Contains ("[ad] Unity Ads started", Reward (Online ("1"), () => HZIncentivizedAd.notReady = true));
 			Assert.Equal (0, Coins);
 			Assert.Contains ("[ad] Unity Ads video shown", Do ("call Menu.OnWatchToGetCoins", "wait 1"));
 			Assert.Equal (500, Coins);
@@ -85,6 +91,9 @@ namespace Tests
 			Do ("key escape", "wait 0.1");
 			Assert.True (ZalviLinHandler.instance.exitPage.activeSelf);
 			Assert.Contains ("[url] market://details?id=com.example.game3", Do ("click ExitPicture"));
+			ToMenu (Online ("0", config => config.Replace ("noOfBigAd=\"1\"", "noOfBigAd=\"2\"")
+				.Replace ("<featureimage", "<bigAdToShow appName=\"Game Four\" shouldUse=\"1\" appId=\"game4\" comId=\"com.example.\" url=\"market://details?id=com.example.game4\" />\n<featureimage")));
+			Assert.Equal (new[] { "game1", "game4" }, UnityEngine.Object.FindObjectsOfType<BigAd2017> () [0].fetchedList.Select (game => game.gameId));
 		}
 
 		[Fact]

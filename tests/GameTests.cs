@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Tests.Play;
@@ -54,6 +55,9 @@ namespace Tests
 			ToMenu ();
 			Do ("call Menu.OnSettingClick", "wait 1");
 			Assert.Equal (0, Menu.instance.settingPage.transform.localPosition.y);
+			Do ("call Menu.OnShop", "wait 1", "call Menu.HandleBackEvent", "wait 1");
+			Assert.Equal (0, Menu.instance.settingPage.transform.localPosition.y);
+			Assert.Equal (1526, Menu.instance.shopPage.transform.localPosition.x);
 			Do ("call Menu.HandleBackEvent", "wait 1");
 			Assert.Equal (1526, Menu.instance.settingPage.transform.localPosition.y);
 			Assert.Equal (0, Menu.instance.bottom_Menu.transform.localPosition.y);
@@ -74,7 +78,7 @@ namespace Tests
 			Assert.Equal ("TOTAL TIME 0MIN", mode1.msgTxt.text);
 			Assert.Equal ("5X", mode1.watchCountTxt.text);
 			Assert.True (mode1.lockObj.activeSelf);
-			Do ("click Mode1", "wait 12");
+			Assert.Equal (5, Do ("click Mode1", "wait 12").Split ("Unity Ads video shown").Length - 1);
 			Assert.True (GameData.IsLevelUnLock (1));
 			Assert.False (mode1.lockObj.activeSelf);
 			Do ("click Mode3", "wait 1");
@@ -98,13 +102,19 @@ namespace Tests
 			Do ("call Menu.OnNextPlayer", "call Menu.OnBuyCarWithCoins");
 			Assert.False (GameData.IsPlayerUnlock (3));
 			Assert.Equal ("OOPS!", PopUpManager.instance.titleTxt.text);
+			GameData.SetCoins (650000);
+			Do (Enumerable.Repeat ("call Menu.OnNextPlayer", 15).ToArray ());
+			Assert.Equal ("6,50,000", Menu.instance.priceText.text);
+			Do ("call Menu.OnBuyCarWithCoins");
+			Assert.True (GameData.IsPlayerUnlock (18));
+			Assert.Equal (0, Coins);
 		}
 
 		[Fact]
 		public void CarVideosUnlockTheCarAndPlayLoadsAHighway ()
 		{
 			ToMenu ();
-			Do ("call Menu.OnNextPlayer", "call Menu.OnWatchToUnlockPlayer", "wait 8");
+			Assert.Equal (3, Do ("call Menu.OnNextPlayer", "call Menu.OnWatchToUnlockPlayer", "wait 8").Split ("Unity Ads video shown").Length - 1);
 			Assert.True (GameData.IsPlayerUnlock (2));
 			Do ("call Menu.OnNextAt_PS", "wait 0.5");
 			Assert.True (Menu.instance.loadingPage.activeSelf);

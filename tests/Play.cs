@@ -27,15 +27,16 @@ namespace Tests
 			return Capture (Scenes.Start);
 		}
 
-		/// <summary>A folder for WWW_ROOT: the online config with this init, and every house-ad picture.</summary>
-		public static string Online (string init)
+		/// <summary>A folder for WWW_ROOT: the online config with this init, edited if asked, and every house-ad picture.</summary>
+		public static string Online (string init, Func<string, string> edit = null)
 		{
 			string root = Path.Combine (Path.GetTempPath (), "game-tests", "online" + init);
 			string pictures = Path.Combine (root, "promo.example", "allurl-mg");
 			Directory.CreateDirectory (pictures);
 			Directory.CreateDirectory (Path.Combine (root, "games.example", "mobilegames", "datagames"));
 			string config = File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "saved_xml.xml"));
-			File.WriteAllText (Path.Combine (root, "games.example", "mobilegames", "datagames", "game.xml"), config.Replace ("init=\"0\"", "init=\"" + init + "\""));
+			config = config.Replace ("init=\"0\"", "init=\"" + init + "\"");
+			File.WriteAllText (Path.Combine (root, "games.example", "mobilegames", "datagames", "game.xml"), edit == null ? config : edit (config));
 			foreach (string name in new[] { "game1BigAd", "game1mg", "game2mg", "game3mg", "game4mg", "game2feature", "game3exitpic" }) {
 				File.WriteAllText (Path.Combine (pictures, name + ".jpg"), "jpg");
 			}

@@ -113,8 +113,9 @@ namespace Tests
 			Assert.Contains ("in 18000 s: Game: Are You Ready To Try Something addictive", output);
 			output = Do ("call JNotification.SetAfterAdsLoadNotification", "call JNotification.SetAfterAdsLoadNotification");
 			Assert.Contains ("in 28800 s: Game: Bonus Car Session", output);
-			Assert.Contains ("in 136800 s: Game: VIP Session", output);
+			Assert.Contains ("#5 in 136800 s: Game: VIP Session", output);
 			Assert.Single (output.Split ("VIP Session")[1..]);
+			Assert.Contains ("[notification] cancelled #5", Do ("call JNotification.CancleLastNotification"));
 		}
 
 		[Fact]

@@ -195,6 +195,7 @@ public static class AppLovin
 	{
 		EngineHost.Print ("ad", "AppLovin rewarded video shown");
 		EngineHost.Later (() => {
+			Answer ("DISPLAYEDREWARDED");
 			Answer ("REWARDAPPROVEDINFO");
 			EngineHost.Later (() => Answer ("HIDDENREWARDED"));
 		});
@@ -286,15 +287,31 @@ namespace Heyzap
 	{
 		public delegate void AdDisplayListener (string state, string tag);
 
+		public static bool notReady;
 		static AdDisplayListener listener;
+		static HashSet<string> fetched;
 
 		public static void SetDisplayListener (AdDisplayListener displayListener)
 		{
 			listener = displayListener;
 		}
 
+		public static void Fetch (string tag)
+		{
+			(fetched = fetched ?? new HashSet<string> ()).Add (tag);
+		}
+
+		public static bool IsAvailable (string tag)
+		{
+			return !notReady && fetched != null && fetched.Contains (tag);
+		}
+
 		public static void ShowWithOptions (HZIncentivizedShowOptions options)
 		{
+			if (!IsAvailable (options.Tag)) {
+				EngineHost.Later (() => listener?.Invoke ("failed", options.Tag));
+				return;
+			}
 			EngineHost.Print ("ad", "Heyzap rewarded video shown: " + options.Tag);
 			EngineHost.Later (() => listener?.Invoke ("incentivized_result_complete", options.Tag));
 		}

@@ -1,6 +1,6 @@
 // Stand-in for the Facebook plugin (SPFacebook): init and login succeed on a later frame, a
 // second Init does nothing; posts and invites are logged as [facebook]; the user's picture is a
-// blank texture.
+// blank texture, there only in the sizes asked for.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,13 +18,16 @@ public enum FB_ProfileImageSize
 
 public class FB_UserInfo
 {
+	HashSet<FB_ProfileImageSize> loaded = new HashSet<FB_ProfileImageSize> ();
+
 	public void LoadProfileImage (FB_ProfileImageSize size)
 	{
+		loaded.Add (size);
 	}
 
 	public Texture2D GetProfileImage (FB_ProfileImageSize size)
 	{
-		return new Texture2D (50, 50);
+		return loaded.Contains (size) ? new Texture2D (50, 50) : null;
 	}
 }
 

@@ -29,7 +29,8 @@ namespace UnityEngine
 		static bool loading;
 		static string pendingScene;
 		internal static string sceneName = string.Empty;
-		internal static float time, unscaledTime, timeScale = 1;
+		internal static float time, unscaledTime, realtime, timeScale = 1;
+		static bool away;
 		internal static string keyDown, keyUp;
 		static string keyPressed;
 		internal static System.Random random = new System.Random (0);
@@ -73,9 +74,13 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Runs the frames of so many seconds of unscaled time.</summary>
+		/// <summary>Runs the frames of so many seconds of unscaled time; while the app is away, only real time passes.</summary>
 		public static void Run (float seconds)
 		{
+			if (away) {
+				realtime += seconds;
+				return;
+			}
 			int frames = (int)Math.Round (seconds / Step);
 			for (int i = 0; i < frames && !Quitted; i++) {
 				Frame ();
@@ -91,6 +96,7 @@ namespace UnityEngine
 		/// <summary>The app lost (false) or regained (true) the focus.</summary>
 		public static void SendFocus (bool focus)
 		{
+			away = !focus;
 			foreach (GameObject go in Live ()) {
 				Send (go, "OnApplicationFocus", focus, true, SendMessageOptions.DontRequireReceiver);
 			}
@@ -115,7 +121,8 @@ namespace UnityEngine
 			toAwake = new List<MonoBehaviour> ();
 			pendingScene = keyDown = keyUp = keyPressed = null;
 			sceneName = string.Empty;
-			time = unscaledTime = 0;
+			time = unscaledTime = realtime = 0;
+			away = false;
 			timeScale = 1;
 			random = new System.Random (0);
 			Quitted = false;
@@ -143,6 +150,7 @@ namespace UnityEngine
 			keyPressed = null;
 			time += Step * timeScale;
 			unscaledTime += Step;
+			realtime += Step;
 			List<Action> answers = later;
 			later = new List<Action> ();
 			foreach (MonoBehaviour mb in Behaviours ().Where (b => !b.started)) {

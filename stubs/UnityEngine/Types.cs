@@ -106,6 +106,8 @@ namespace UnityEngine
 
 		public static float unscaledTime { get { return EngineHost.unscaledTime; } }
 
+		public static float realtimeSinceStartup { get { return EngineHost.realtime; } }
+
 		public static float timeScale { get { return EngineHost.timeScale; } set { EngineHost.timeScale = value; } }
 	}
 
