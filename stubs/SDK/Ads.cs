@@ -308,10 +308,6 @@ namespace Heyzap
 
 		public static void ShowWithOptions (HZIncentivizedShowOptions options)
 		{
-			if (!IsAvailable (options.Tag)) {
-				EngineHost.Later (() => listener?.Invoke ("failed", options.Tag));
-				return;
-			}
 			EngineHost.Print ("ad", "Heyzap rewarded video shown: " + options.Tag);
 			EngineHost.Later (() => listener?.Invoke ("incentivized_result_complete", options.Tag));
 		}
