@@ -8,7 +8,7 @@ using static Tests.Play;
 
 namespace Tests
 {
-	/// <summary>Jobs 11 to 14: the ads config, ads at places, reward videos, house ads and more games.</summary>
+	/// <summary>The ads config, ads at places, reward videos, house ads and more games.</summary>
 	public class AdsTests
 	{
 		[Fact]

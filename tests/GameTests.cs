@@ -5,7 +5,7 @@ using static Tests.Play;
 
 namespace Tests
 {
-	/// <summary>Jobs 1 to 9: start, sign-in page, menu pages, modes, cars, free coins, popups, sound, daily reward.</summary>
+	/// <summary>Start, sign-in page, menu pages, modes, cars, free coins, popups, sound, daily reward.</summary>
 	public class GameTests
 	{
 		[Fact]

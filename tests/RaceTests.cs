@@ -4,7 +4,7 @@ using static Tests.Play;
 
 namespace Tests
 {
-	/// <summary>Jobs 20 to 22: the race's result, what follows it, and the pause page.</summary>
+	/// <summary>The race's result, what follows it, and the pause page.</summary>
 	public class RaceTests
 	{
 		static void ToRace ()

@@ -8,7 +8,7 @@ using static Tests.Play;
 
 namespace Tests
 {
-	/// <summary>Jobs 24 and 25, and the rules that the jobs rest on.</summary>
+	/// <summary>Image effects, the random idle animation, and the rules that the game rests on.</summary>
 	public class RulesTests
 	{
 		[Fact]

@@ -5,7 +5,7 @@ using static Tests.Play;
 
 namespace Tests
 {
-	/// <summary>Jobs 10 and 15 to 19, 23: purchases, Google Play games, Facebook, free credit, notifications, analytics, rate.</summary>
+	/// <summary>Purchases, Google Play games, Facebook, free credit, notifications, analytics, rate.</summary>
 	public class ServicesTests
 	{
 		static void Paid (string sku)
