@@ -31,7 +31,7 @@ public class GameManager : MonoBehaviour {
 	{
 		startTime = Time.time;
 
-		if ((bool)RCC_Settings.instance)
+		if (RCC_Settings.instance)
 		{
 			Debug.Log("Found");
 			RCC_Settings.Instance.controllerType = RCC_Settings.ControllerType.Mobile;
@@ -62,7 +62,7 @@ public class GameManager : MonoBehaviour {
 		ShowBanner ();
 		ShowAdAt ("levelpas", 0f, 0f);
 
-		if ((bool)JAllCalls.instance) {
+		if (JAllCalls.instance) {
 			JAllCalls.instance.ShowExitPage2 ();
 		}
 		
@@ -119,13 +119,13 @@ public class GameManager : MonoBehaviour {
 		// 2 on level 1.
 		if (GameData.GetMode () == 3 && GameData.GetPlayedTime (GameData.GetMode ()) >= 360  && !GameData.IsLevelUnLock (2) ) {
 			GameData.UnLockLevel (2);
-			if ((bool)JNotification.instance) {
+			if (JNotification.instance) {
 				JNotification.instance.ToastMessage ("Successfully Unlock Race Mode");
 			}
 		}
 		if (GameData.GetMode () == 2 && GameData.GetPlayedTime (GameData.GetMode ()) >= 360 && !GameData.IsLevelUnLock (1) ) {
 			GameData.UnLockLevel (1);
-			if ((bool)JNotification.instance) {
+			if (JNotification.instance) {
 				JNotification.instance.ToastMessage ("Successfully Unlock Endless Mode");
 			}
 		}
@@ -196,7 +196,7 @@ public class GameManager : MonoBehaviour {
 		// A tie with the stored best still saves and submits the score.
 		if (GameData.GetBestDistance () <= Currentdistance) {
 			GameData.SetBestDistance (Currentdistance);
-			if ((bool)JAllCalls.instance) {
+			if (JAllCalls.instance) {
 				JAllCalls.instance.SubmitScore (Currentdistance);
 			}
 		}
@@ -241,7 +241,7 @@ public class GameManager : MonoBehaviour {
 	{
 
 		HideAllHouseAd ();
-		if ((bool)JAllCalls.instance) {
+		if (JAllCalls.instance) {
 			JAllCalls.instance.ShowExitPage2 ();
 		}
 		// Scale 1 shows the double-earning page and scale 0 hides it.
@@ -286,7 +286,7 @@ public class GameManager : MonoBehaviour {
 
 
 		yield return new WaitForSeconds (0.5f);
-		if ((bool)JAllCalls.instance) {
+		if (JAllCalls.instance) {
 			JAllCalls.instance.ShowDirectAds ();
 		}
 		// Together with the 0.5 s wait, the loading page stays up for 4.5 s before the scene
@@ -305,7 +305,7 @@ public class GameManager : MonoBehaviour {
 			msgTxt.text = "" + msg [UnityEngine.Random.Range (0, msg.Length)];
 
 		yield return new WaitForSeconds (.5f);
-		if ((bool)JAllCalls.instance) {
+		if (JAllCalls.instance) {
 			JAllCalls.instance.ShowDirectAds ();
 		}
 		yield return new WaitForSeconds (1f);
@@ -316,7 +316,7 @@ public class GameManager : MonoBehaviour {
 
 	void UnlockAch()
 	{
-		if (!(bool)JAllCalls.instance)
+		if (!JAllCalls.instance)
 			return;
 
 		// Every mode from 1 to 3 unlocks achievement 3. Player numbers 5 and 15 also unlock 4 and
@@ -359,7 +359,7 @@ public class GameManager : MonoBehaviour {
 	void ShowRewardVideo()
 	{
 
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.GiveRewards();
 		}
@@ -374,7 +374,7 @@ public class GameManager : MonoBehaviour {
 
 	public void OnMoreGames()
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.ShowMoreGames();
 		}
@@ -387,7 +387,7 @@ public class GameManager : MonoBehaviour {
 			
 		case "DoubleEarning":
 			GameData.SetCoins (GameData.GetCoins() + totalEarning);
-			if ((bool)JNotification.instance) {
+			if (JNotification.instance) {
 				JNotification.instance.ToastMessage ("Successfully Double You Earning");
 
 			}	
@@ -402,7 +402,7 @@ public class GameManager : MonoBehaviour {
 		case "Coins" :
 			GameData.SetCoins (GameData.GetCoins() + 500);
 			Debug.Log("Successfully Coins");
-			if ((bool)JNotification.instance) {
+			if (JNotification.instance) {
 				JNotification.instance.ToastMessage ("Successfully Get Coins");
 
 			}
@@ -416,7 +416,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void YouTubeScribeClick()
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.OnYoutubeSubscribeClick();
 		}
@@ -441,7 +441,7 @@ public class GameManager : MonoBehaviour {
 	{
 		
 		SetAvailablityList ();
-		if((bool)PopUpManager.instance)
+		if(PopUpManager.instance)
 		{
 			
 			PopUpManager.instance.SetMessage(PopUpManager.TypeOfButton.ok,PopUpManager.TypeOfMessage.youtubsubsSucc);
@@ -452,7 +452,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void FreeCredit()
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.ShowFreeCredit();
 		}
@@ -462,7 +462,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void HideAllHouseAd()
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.HideAll();
 		}
@@ -471,14 +471,14 @@ public class GameManager : MonoBehaviour {
 	
 	public void HideBanner()
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.HideBanner();
 		}
 	}
 	public void ShowBannerC()
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.ShowCSmallBanner();
 		}
@@ -486,14 +486,14 @@ public class GameManager : MonoBehaviour {
 	
 	public void ShowBanner()
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.ShowBanner();
 		}
 	}
 	public void ShowAdAt(string at,float xval,float yval)
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.ShowAdAt(at,xval, yval);
 		}
@@ -501,7 +501,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void ShowGplus()
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.ShowGPlus();
 		}
@@ -509,14 +509,14 @@ public class GameManager : MonoBehaviour {
 	
 	public void HideGplus()
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.HideGPlus();
 		}
 	}
 	public void Share()
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.Share();
 		}
@@ -524,14 +524,14 @@ public class GameManager : MonoBehaviour {
 	
 	public void OnRate()
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 			JAllCalls.instance.OnRate();
 		}
 	}
 	public void OnLikeFb()
 	{
-		if((bool)JAllCalls.instance)
+		if(JAllCalls.instance)
 		{
 
 			JAllCalls.instance.LikeFBPage();

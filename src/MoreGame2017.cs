@@ -125,7 +125,7 @@ public class MoreGame2017 : MonoBehaviour
 
 	private void SetFeaturePic()
 	{
-		if ((bool)featureTexture.texture)
+		if (featureTexture.texture)
 		{
 			isFeaturePicReady = true;
 			Sprite newSprite = null;
@@ -141,7 +141,7 @@ public class MoreGame2017 : MonoBehaviour
 
 	private void SetExitPic()
 	{
-		if ((bool)exitTexture.texture)
+		if (exitTexture.texture)
 		{
 			isExitPicReady = true;
 			Sprite newSprite = null;
@@ -185,7 +185,7 @@ public class MoreGame2017 : MonoBehaviour
 			newMoreGui.transform.localScale = MObj.transform.localScale;
 			newMoreGui.SetActive(true);
 			Sprite newSprite = null;
-			if ((bool)moreGamesTextues[i].texture)
+			if (moreGamesTextues[i].texture)
 			{
 				ConvertTextureToSprite(moreGamesTextues[i].texture as Texture2D, out newSprite);
 				moreGameSprite[i] = newSprite;
@@ -202,7 +202,7 @@ public class MoreGame2017 : MonoBehaviour
 				});
 				isMoreGameReady = true;
 			}
-			if ((bool)previousObject)
+			if (previousObject)
 			{
 				if (isPortrait)
 				{
