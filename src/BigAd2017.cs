@@ -81,7 +81,7 @@ public class BigAd2017 : MonoBehaviour
         this.moreGamesTextues = new GUITexture[this._UnInstalledList.Count];
         for (int i = 0; i < this._UnInstalledList.Count; i++)
         {
-            GameObject newMoreGui = (GameObject)Instantiate(this.GuiTextuerHolder);
+            GameObject newMoreGui = Instantiate(this.GuiTextuerHolder);
             this.moreGamesTextues[i] = newMoreGui.GetComponent<GUITexture>();
             newMoreGui.transform.parent = this.GuiTextuerHolder.transform.parent.transform;
             yield return StartCoroutine(LoadTextureSpecial(
@@ -112,7 +112,7 @@ public class BigAd2017 : MonoBehaviour
         allAdsPic = new GameObject[maxCount];
         for (int i = 0; i < maxCount; i++)
         {
-            GameObject MObj_cop = (GameObject)Instantiate(MObj);
+            GameObject MObj_cop = Instantiate(MObj);
             MObj_cop.name = "MoreGame" + i;
             MObj_cop.transform.parent = MObj.transform.parent;
             MObj_cop.transform.localPosition = MObj.transform.localPosition;

@@ -71,7 +71,7 @@ public class DailyReward : MonoBehaviour
 
 				// The template is cloned, not moved. Only the clones are shown and kept in
 				// subPanelList.
-				GameObject subPan = (GameObject)Instantiate (subPanel);
+				GameObject subPan = Instantiate (subPanel);
 				subPan.transform.SetParent (subPanel.transform.parent.transform);
 				subPan.transform.localPosition = subPanel.transform.localPosition;
 				subPan.transform.localScale = subPanel.transform.localScale;

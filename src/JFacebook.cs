@@ -164,7 +164,7 @@ public class JFacebook : MonoBehaviour {
 	}
 	private void ConvertTextureToSprite(Texture2D fromTexture, out Sprite toSprite)
 	{
-		Rect rect = new Rect(0f, 0f, (float)fromTexture.width, (float)fromTexture.height);
+		Rect rect = new Rect(0f, 0f, fromTexture.width, fromTexture.height);
 		Vector2 pivot = new Vector2(0.5f, 0.5f);
 		toSprite = Sprite.Create(fromTexture, rect, pivot);
 	}

@@ -183,7 +183,7 @@ public class JMoreGameList : MonoBehaviour
         this.moreGamesTextues = new GUITexture[this._UnInstalledList.Count];
         for (int i = 0; i < this._UnInstalledList.Count; i++)
         {
-            GameObject newMoreGui = (GameObject)Instantiate(this.GuiTextuerHolder);
+            GameObject newMoreGui = Instantiate(this.GuiTextuerHolder);
             this.moreGamesTextues[i] = newMoreGui.GetComponent<GUITexture>();
             newMoreGui.transform.parent = this.GuiTextuerHolder.transform.parent.transform;
             yield return StartCoroutine(LoadTexture(
@@ -217,7 +217,7 @@ public class JMoreGameList : MonoBehaviour
         }
         else
         {
-            this._UnInstalledList.Add((JMoreGameClass)this.fetchedList[this._PackCheckCount]);
+            this._UnInstalledList.Add(this.fetchedList[this._PackCheckCount]);
         }
         this._PackCheckCount++;
         this.Invoke("StarCheckingUnInStallGames", 0.1f);
@@ -226,7 +226,7 @@ public class JMoreGameList : MonoBehaviour
 
     private System.Collections.IEnumerator CreateFeatureImage()
     {
-        GameObject featureObj = (GameObject)Instantiate(this.GuiTextuerHolder);
+        GameObject featureObj = Instantiate(this.GuiTextuerHolder);
         featureTexture = featureObj.GetComponent<GUITexture>();
         featureTexture.transform.parent = this.GuiTextuerHolder.transform.parent.transform;
         featureMarketUrl = this.fetchedFeatureGame.marketUrl;
@@ -251,7 +251,7 @@ public class JMoreGameList : MonoBehaviour
 
     private System.Collections.IEnumerator CreateExitImage()
     {
-        GameObject exitObj = (GameObject)Instantiate(this.GuiTextuerHolder);
+        GameObject exitObj = Instantiate(this.GuiTextuerHolder);
         exitTexture = exitObj.GetComponent<GUITexture>();
         exitTexture.transform.parent = this.GuiTextuerHolder.transform.parent.transform;
         exitMarketUrl = this.fetchedExitGame.marketUrl;
@@ -323,7 +323,7 @@ public class JMoreGameList : MonoBehaviour
         moreGameSprite = new Sprite[_UnInstalledList.Count];
         for (int i = 1; i <= this._UnInstalledList.Count; i++)
         {
-            GameObject MObj_cop = (GameObject)Instantiate(this.MObj);
+            GameObject MObj_cop = Instantiate(this.MObj);
             MObj_cop.name = "MoreGame" + i;
             MObj_cop.transform.parent = this.MObj.transform.parent;
             MObj_cop.transform.localPosition = this.MObj.transform.localPosition;
@@ -365,7 +365,7 @@ public class JMoreGameList : MonoBehaviour
                     }
                 }
             }
-            lastObj = (GameObject)MObj_cop;
+            lastObj = MObj_cop;
         }
         this.ParentObj.transform.parent = this.ContentScorller.transform;
     }

@@ -30,7 +30,7 @@ public class LevelButton : MonoBehaviour {
 			int toWatch = Menu.instance.GetWatchCountLevel(levelNo) - GameData.AlreadyWatchVideo(levelNo,"Level");
 			
 			// Integer division means 359 s shows as 5MIN.
-			msgTxt.text = "TOTAL TIME " +(((int)(GameData.GetPlayedTime (levelNo))/ 60)) + "MIN";
+			msgTxt.text = "TOTAL TIME " +(GameData.GetPlayedTime (levelNo)/ 60) + "MIN";
 			watchCountTxt.text = toWatch + "X";
 			if (GameData.IsLevelUnLock(levelNo)) {
 				lockStep.SetActive(false);

@@ -173,7 +173,7 @@ public class MoreGame2017 : MonoBehaviour
 		}
 		else
 		{
-			ContentScorller.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)(noOfMoreGames / 2) * 340f + 340f);
+			ContentScorller.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, noOfMoreGames / 2 * 340f + 340f);
 		}
 		GameObject previousObject = null;
 		for (int i = 1; i < noOfMoreGames; i++)
