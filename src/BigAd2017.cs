@@ -56,7 +56,6 @@ public class BigAd2017 : MonoBehaviour
         moreGamesTextues = new GUITexture[maxCount];
         for (int i = 0; i < maxCount; i++)
         {
-            int t = i + 1;
             XmlNode node = xmlDoc.SelectNodes("GameName/bigAdToShow")[i];
             string appName = node.Attributes.GetNamedItem("appName").Value;
             string shouldUse = node.Attributes.GetNamedItem("shouldUse").Value;
@@ -185,11 +184,10 @@ public class BigAd2017 : MonoBehaviour
 
     public void CallBackFinishWork()
     {
-        var index = 0;
         if (_UnInstalledList.Count > 0)
             _UnInstalledList.Clear();
         _UnInstalledList = new List<JMoreGameClass>();
-        _UnInstalledList.Add(JMoreGameList.instance._UnInstalledList[index]);
+        _UnInstalledList.Add(JMoreGameList.instance._UnInstalledList[0]);
         StartCoroutine(CreateBigAd());
     }
 

@@ -44,8 +44,7 @@ public class JAdController : MonoBehaviour {
 	IEnumerator Start()
 	{
         DontDestroyOnLoad(gameObject);
-		string url = @"" + ZalviLin.JAllIDS.urlxml;
-		WWW www = new WWW(url);
+		WWW www = new WWW(ZalviLin.JAllIDS.urlxml);
 		yield return www;
 		bool isConfigured = false;
 		if (www.error == null) {

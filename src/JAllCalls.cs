@@ -96,8 +96,6 @@ public class JAllCalls : MonoBehaviour {
 
 	public void SetGPlus(float x,float y){
 
-		float xpos = Screen.width * 0.005f;
-		float ypos = Screen.height * 0.9f;
 		if (JGameServices.instance) {
 			JGameServices.instance.SetGPlus (x,y);
 		}

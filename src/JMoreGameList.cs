@@ -67,8 +67,7 @@ public class JMoreGameList : MonoBehaviour
 
     private System.Collections.IEnumerator FetchData(XmlDocument xmlDoc)
     {
-        float t = 0;
-        yield return new WaitForSeconds(t);
+        yield return new WaitForSeconds(0);
         XmlNode node_NoOf = xmlDoc.SelectNodes("GameName/noof")[0];
         string noOf = node_NoOf.Attributes.GetNamedItem("noof").Value;
         noOfMoreGames = int.Parse(noOf);
