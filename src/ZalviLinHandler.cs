@@ -6,7 +6,7 @@ public class ZalviLinHandler : MonoBehaviour
     public static ZalviLinHandler instance;
     private BigAd2017 _bigAd2017;
     private SmallAd2017 _smallAd2017;
-    private JMoreGameList _moreGame2017;
+    private JMoreGameList _moreGameList;
     [HideInInspector]
     public bool isShowing;
     [HideInInspector]
@@ -34,7 +34,7 @@ public class ZalviLinHandler : MonoBehaviour
         instance = this;
         _bigAd2017 = GetComponent<BigAd2017>();
         _smallAd2017 = GetComponent<SmallAd2017>();
-        _moreGame2017 = GetComponent<JMoreGameList>();
+        _moreGameList = GetComponent<JMoreGameList>();
     }
 
     void Start()
@@ -58,7 +58,7 @@ public class ZalviLinHandler : MonoBehaviour
 
     public void ShowExitPage()
     {
-        if(_moreGame2017.isExitPicReady && showExit != 0)
+        if(_moreGameList.isExitPicReady && showExit != 0)
         {
             HideAllToShow();
             exitPage.SetActive(true);
@@ -70,7 +70,7 @@ public class ZalviLinHandler : MonoBehaviour
 
     public void ShowExitPage2()
     {
-        if (_moreGame2017.isMoreGameReady && showMoreGames != 0)
+        if (_moreGameList.isMoreGameReady && showMoreGames != 0)
         {
             HideAllToShow();
             exitpage2.SetActive(true);
@@ -175,7 +175,7 @@ public class ZalviLinHandler : MonoBehaviour
 
     public void ShowMoreGame()
     {
-        if (_moreGame2017.isMoreGameReady && showMoreGames != 0)
+        if (_moreGameList.isMoreGameReady && showMoreGames != 0)
         {
             HideAllToShow();
             for (int i = 0; i < this.moreGameContent.Length; i++)
