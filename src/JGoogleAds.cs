@@ -9,7 +9,7 @@ public class JGoogleAds : MonoBehaviour {
 
     GoogleMobileAdBanner banner;
 
-    string BannersUnityId = string.Empty;
+    string BannersUnitId = string.Empty;
     public bool isRewardedAvailable;
 
     #region Banner
@@ -19,7 +19,7 @@ public class JGoogleAds : MonoBehaviour {
     #region Interstisial
 
 
-    string InterstitialUnityId = string.Empty;
+    string InterstitialUnitId = string.Empty;
     #endregion
     #region Rewarded
 
@@ -32,8 +32,8 @@ public class JGoogleAds : MonoBehaviour {
 
     public void
 InitializeAll() {
-        BannersUnityId = ZalviLin.JAllIDS.bannerId;
-        InterstitialUnityId = ZalviLin.JAllIDS.intId;
+        BannersUnitId = ZalviLin.JAllIDS.bannerId;
+        InterstitialUnitId = ZalviLin.JAllIDS.intId;
 
         if (!GoogleMobileAd.IsInited) {
             GoogleMobileAd.Init();
@@ -46,12 +46,12 @@ InitializeAll() {
 
     public void InitBanner() {
         if (SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.IsInited) {
-            if (!SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.BannersUunitId.Equals(BannersUnityId)) {
-                SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.SetBannersUnitID(BannersUnityId);
+            if (!SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.BannersUunitId.Equals(BannersUnitId)) {
+                SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.SetBannersUnitID(BannersUnitId);
             }
         }
         else {
-            SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.Init(BannersUnityId);
+            SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.Init(BannersUnitId);
         }
     }
 
@@ -106,12 +106,12 @@ InitializeAll() {
 
     public void InitializeInterstisial() {
         if (SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.IsInited) {
-            if (!SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.InterstisialUnitId.Equals(InterstitialUnityId)) {
-                SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.SetInterstisialsUnitID(InterstitialUnityId);
+            if (!SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.InterstisialUnitId.Equals(InterstitialUnitId)) {
+                SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.SetInterstisialsUnitID(InterstitialUnitId);
             }
         }
         else {
-            SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.Init(InterstitialUnityId);
+            SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.Init(InterstitialUnitId);
         }
     }
 
