@@ -98,7 +98,7 @@ public class DailyReward : MonoBehaviour
 
 		// Counts from 1, so cell k reads rewardsDetails[k]. Index 0 is never shown, so the array
 		// needs at least 31 entries.
-		int loopChange = 1;
+		int day = 1;
 
 		foreach (GameObject sub in subPanelList) {
 			sub.transform.localEulerAngles = Vector3.zero;
@@ -107,33 +107,33 @@ public class DailyReward : MonoBehaviour
 	
 			// An unlock the player already owns, on a day not yet past, becomes the default reward
 			// scaled by day. Example: default "10" on day 7 gives "70".
-			if (rewardsDetails [loopChange].rewardAction == DailyRewardVolume.TypeOfAction.unlock 
-				&& loopChange >= GetDay () && PlayerPrefs.GetString (rewardsDetails [loopChange].prefValue) == "true") {
+			if (rewardsDetails [day].rewardAction == DailyRewardVolume.TypeOfAction.unlock 
+				&& day >= GetDay () && PlayerPrefs.GetString (rewardsDetails [day].prefValue) == "true") {
 				// Built as a new object: assigning defaultRewardDetail itself and then setting
 				// volume would alter the shared default.
 				DailyRewardVolume replacement = new DailyRewardVolume ();
 				replacement.prefValue = defaultRewardDetail.prefValue;
 				replacement.currentNType = defaultRewardDetail.currentNType;
 				replacement.rewardAction = defaultRewardDetail.rewardAction;
-				rewardsDetails [loopChange] = replacement;
-				rewardsDetails [loopChange].volume = (int.Parse (defaultRewardDetail.volume) * loopChange) + string.Empty;
+				rewardsDetails [day] = replacement;
+				rewardsDetails [day].volume = (int.Parse (defaultRewardDetail.volume) * day) + string.Empty;
 			}
 
-			dailySP.SetReward (loopChange, rewardsDetails [loopChange].volume, rewardsDetails [loopChange].currentNType);
+			dailySP.SetReward (day, rewardsDetails [day].volume, rewardsDetails [day].currentNType);
 
-			if (loopChange < GetDay ()) {
+			if (day < GetDay ()) {
 				//CLAIMED
 
 				dailySP.claimedObj.SetActive (true);
-			} else if (loopChange == GetDay ()) {
+			} else if (day == GetDay ()) {
 				//NEXT
 
 				dailySP.anim.enabled = true;
-			} else if (loopChange > GetDay ()) {
+			} else if (day > GetDay ()) {
 				//UNCLAIMED
 				dailySP.unClaimedObj.SetActive (true);
 			}
-			loopChange++;
+			day++;
 		}
 
 
