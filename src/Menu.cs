@@ -327,9 +327,9 @@ public class Menu : MonoBehaviour
         int watchVideo = watchCount_Player[playerIndex] - GameData.AlreadyWatchVideo(playerIndex, "Player");
         watchCountText_Player.text = watchVideo +"x";
 
-        foreach (GameObject T in players)
+        foreach (GameObject player in players)
         {
-            T.SetActive(false);
+            player.SetActive(false);
         }
 
         players[playerIndex].SetActive(true);
